@@ -1,0 +1,10 @@
+namespace JalneLin.Remote
+{
+    public class DeviceInfo
+    {
+        public DeviceInfo()
+        {
+        }
+        public Device[] devices;
+    }
+}
