@@ -17,6 +17,25 @@ namespace VUVDACServer
 
 		public LANVAREXDataReader() { }
 
+		public void open(System.String file)
+		{
+			try
+			{
+				PelroLin.LANVAREX.Open_File(file, out _dataAccess);
+				float[,] times;
+				PelroLin.LANVAREX.Get_Times_2D(_dataAccess, out times);
+				_rawTimes = new float[times.GetLength(1)];
+				for (int i = 0; i < _rawTimes.Length; i++)
+				{
+					_rawTimes[i] = times[0, i];
+				}
+			}
+			catch (Exception e)
+			{
+				throw new System.IO.IOException("Error Opening File", e);
+			}
+		}
+
 		public void close()
 		{
             if (null != _dataAccess)
