@@ -34,7 +34,11 @@ namespace NationalInstruments.LabVIEW.Interop
 			["Close_File"] = s => openFiles.TryRemove(refNum(s), out _),
 			["Get_Filter_Names_Str"] = s => s[14] = string.Join("\t", file(s).filters),
 			["Get_ABS_From_Scan_Number_2D"] = s => s[14] = absorbances(file(s), (uint)s[2], (float)s[3], (uint)s[4]),
-			["Get_ABS_From_Time_2D"] = s => s[14] = absorbances(file(s), (uint)nearest(file(s), (float)s[2]), (float)s[3], (uint)s[4]),
+			["Get_ABS_From_Time_2D"] = s =>
+			{
+				DataFile opened = file(s);
+				s[14] = absorbances(opened, (uint)nearest(opened, (float)s[2]), (float)s[3], (uint)s[4]);
+			},
 			["Get_Filter_Intensity_2D"] = s => s[14] = filterIntensity(file(s), (string)s[2]),
 			["Get_Number_Of_Scans"] = s => s[14] = file(s).times.Length,
 			["Get_Times_2D"] = s => s[14] = row(file(s).times),
