@@ -26,12 +26,17 @@ namespace NationalInstruments.LabVIEW.Interop
 
 		private static readonly ConcurrentDictionary<IntPtr, DataFile> openFiles = new ConcurrentDictionary<IntPtr, DataFile>();
 		private static int lastRefNum;
+		private const string NOT_OPEN = "The PelroLin names no open LANVAREX file";
 
 		/// <summary>The VIs by name; inputs in slots 0, 2, 3, 4, the output in slot 14.</summary>
 		internal static readonly Dictionary<string, Action<object[]>> All = new Dictionary<string, Action<object[]>>
 		{
 			["Open_File"] = s => s[14] = open((string)s[0]),
-			["Close_File"] = s => openFiles.TryRemove(refNum(s), out _),
+			["Close_File"] = s =>
+			{
+				if (!openFiles.TryRemove((IntPtr)s[0], out _))
+					throw fail(NOT_OPEN);
+			},
 			["Get_Filter_Names_Str"] = s => s[14] = string.Join("\t", file(s).filters),
 			["Get_ABS_From_Scan_Number_2D"] = s => s[14] = absorbances(file(s), (uint)s[2], (float)s[3], (uint)s[4]),
 			["Get_ABS_From_Time_2D"] = s =>
@@ -52,17 +57,11 @@ namespace NationalInstruments.LabVIEW.Interop
 			return new VIAssemblyException(1, reason, null, null);
 		}
 
-		private static IntPtr refNum(object[] slots)
-		{
-			IntPtr refNum = (IntPtr)slots[0];
-			if (!openFiles.ContainsKey(refNum))
-				throw fail("The PelroLin names no open LANVAREX file");
-			return refNum;
-		}
-
 		private static DataFile file(object[] slots)
 		{
-			return openFiles[refNum(slots)];
+			if (!openFiles.TryGetValue((IntPtr)slots[0], out DataFile file))
+				throw fail(NOT_OPEN);
+			return file;
 		}
 
 		private static IntPtr open(string path)
