@@ -93,10 +93,11 @@ namespace Tests
 			Assert.Contains("Usage: <port number> <max buffer size>", _out.ToString());
 
 			Thread server = startServer(64, out TcpClient host);
-			Assert.Equal(0, request(host, 1, 103, "1.0").ReadByte());
+			Assert.Equal(1, request(host, 1, 103, "1.0").ReadByte());
 			Assert.Contains("Error Sending Scan Time", _error.ToString());
-			Assert.Equal(0, request(host, 1, 101, "missing.txt").ReadByte());
+			Assert.Equal(1, request(host, 1, 101, "missing.txt").ReadByte());
 			Assert.Contains("Error Opening File", _error.ToString());
+			Assert.Equal(0, request(host, 1, 102).ReadByte());
 
 			new BinaryWriter(host.GetStream()).Write(65);
 			Assert.Equal(0, host.GetStream().Read(new byte[1], 0, 1));

@@ -17,6 +17,11 @@ namespace JalneLin.Remote
 		protected const byte SET_CLOSE_FILE = 102;
 		protected const byte SET_EXTRA_TIME = 103;
 
+		// result flag for a set call that failed
+		protected const byte SET_FAILED = 1;
+
+		private byte _errorCode;
+
 		public LANVAREXDataIO()
 		{
 		}
@@ -38,11 +43,13 @@ namespace JalneLin.Remote
 
 		public override byte[] onGetEvent(byte command, System.String[] args)
 		{
+			_errorCode = AbstractObjectEventHandler.SUCCESS;
 			return new byte[0];
 		}
 
 		public override void  onSetEvent(byte command, System.String[] args)
 		{
+			_errorCode = AbstractObjectEventHandler.SUCCESS;
 			try 
 			{
 				switch (command) 
@@ -61,17 +68,19 @@ namespace JalneLin.Remote
 			catch (System.Exception e)
 			{
 				SystemOut.printException(e);
+				_errorCode = SET_FAILED;
 			}
 		}
 		
 		public override byte[][] onMulitpleGetEvent(byte command, System.String[] args)
 		{
+			_errorCode = AbstractObjectEventHandler.SUCCESS;
 			return new byte[0][];
 		}
 
 		public override byte getErrorCode()
 		{
-			byte error = AbstractObjectEventHandler.SUCCESS;
+			byte error = _errorCode;
 			return error;
 		}
 	}
