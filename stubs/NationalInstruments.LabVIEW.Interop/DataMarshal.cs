@@ -69,13 +69,13 @@ namespace NationalInstruments.LabVIEW.Interop
 			return block;
 		}
 
-		public static Array CreateArrayOut(IntPtr block, Type type, out IntPtr p, out int[] lengths, out bool flag, Marshal1DArray mode)
+		public static Array CreateArrayOut(IntPtr block, Type type, out IntPtr elementPointer, out int[] lengths, out bool copied, Marshal1DArray mode)
 		{
 			lengths = new int[type.GetArrayRank()];
 			for (int dimension = 0; dimension < lengths.Length; dimension++)
 				lengths[dimension] = Marshal.ReadInt32(block, 4 * dimension);
-			p = block + 4 * lengths.Length;
-			flag = false;
+			elementPointer = block + 4 * lengths.Length;
+			copied = false;
 			return Array.CreateInstance(type.GetElementType(), lengths);
 		}
 
@@ -91,10 +91,10 @@ namespace NationalInstruments.LabVIEW.Interop
 			return index;
 		}
 
-		public static void MarshalOutputSingleInArray(ref IntPtr p, Array array, int[] index, int size)
+		public static void MarshalOutputSingleInArray(ref IntPtr elementPointer, Array array, int[] index, int size)
 		{
-			array.SetValue(BitConverter.Int32BitsToSingle(Marshal.ReadInt32(p)), index);
-			p += size;
+			array.SetValue(BitConverter.Int32BitsToSingle(Marshal.ReadInt32(elementPointer)), index);
+			elementPointer += size;
 		}
 
 		/// <summary>The stand-in hands out no .NET refnums, so there is nothing to release.</summary>

@@ -7,17 +7,16 @@ namespace PelroLin
 
 	internal sealed class ArrayMarshalMethods
 	{
-		public static System.Array MarshalOutArrayOfSingle(IntPtr a, Type b)
+		public static System.Array MarshalOutArrayOfSingle(IntPtr arrayPointer, Type arrayType)
 		{
-			int num;
-			Array array = DataMarshal.CreateArrayOut(a, b, out IntPtr p, out int[] lengths, out bool flag, DataMarshal.Marshal1DArray.UseMemCpy);
-			if (!flag)
+			Array array = DataMarshal.CreateArrayOut(arrayPointer, arrayType, out IntPtr elementPointer, out int[] lengths, out bool copied, DataMarshal.Marshal1DArray.UseMemCpy);
+			if (!copied)
 			{
-				num = array.Length;
+				int length = array.Length;
 				int rank = array.Rank;
-            	for (int i = 0; i < num; i++)
+            	for (int i = 0; i < length; i++)
             	{
-					DataMarshal.MarshalOutputSingleInArray(ref p, array, DataMarshal.InitArrayIndex(lengths, rank, i), 0x4);
+					DataMarshal.MarshalOutputSingleInArray(ref elementPointer, array, DataMarshal.InitArrayIndex(lengths, rank, i), 0x4);
             	}
 			}
 			return array;
