@@ -80,8 +80,7 @@ namespace JalneLin.Remote
 
 		public override byte getErrorCode()
 		{
-			byte error = _errorCode;
-			return error;
+			return _errorCode;
 		}
 	}
 }
